@@ -140,6 +140,8 @@ namespace Fentanor.Controls
             // OnApplyTemplate.
             DefaultStyleKeyProperty.OverrideMetadata(typeof(PieMenuItem), new FrameworkPropertyMetadata(typeof(PieMenuItem)));
 
+            BorderThicknessProperty.OverrideMetadata(typeof(PieMenuItem), new FrameworkPropertyMetadata { PropertyChangedCallback = OnBorderThicknessPropertyChanged });
+
             // Class handlers run before any instance handlers for the same routed event. Setting
             // e.Handled therefore stops ordinary handlers on this item, and on elements further up
             // the route, from seeing the event.
